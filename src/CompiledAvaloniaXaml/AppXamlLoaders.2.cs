@@ -17,6 +17,8 @@ using Gml.Launcher.Views.Components;
 
 namespace CompiledAvaloniaXaml
 {
+    using Svg = Avalonia.Svg.Skia.Svg;
+
     public partial class AppXamlLoaders
     {
         private partial class BuildClosure

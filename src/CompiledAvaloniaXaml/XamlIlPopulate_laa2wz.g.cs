@@ -20,7 +20,7 @@ namespace CompiledAvaloniaXaml
         public static Styles CreateSidebarStyles(IServiceProvider sp)
         {
             var rootObject = new Styles();
-            PopulateBaseStyles(sp, rootObject);
+            PopulateSidebarStyles(sp, rootObject);
             return rootObject;
         }
 

@@ -1,0 +1,11 @@
+using Avalonia.Controls;
+
+namespace Gml.Launcher.Views.Pages;
+
+public partial class HomePageView : UserControl
+{
+    public HomePageView()
+    {
+        InitializeComponent();
+    }
+}

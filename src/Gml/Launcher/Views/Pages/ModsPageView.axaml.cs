@@ -1,0 +1,11 @@
+using Avalonia.Controls;
+
+namespace Gml.Launcher.Views.Pages;
+
+public partial class ModsPageView : UserControl
+{
+    public ModsPageView()
+    {
+        InitializeComponent();
+    }
+}

@@ -55,6 +55,7 @@ public partial class App : Application
     public static async Task<MainWindow> ShowMainWindowAsync(Views.SplashScreen.SplashScreen splash)
     {
         await splash.ViewModel!.LoadAsync();
+        // The finished splash stays a moment, so its last step (ready, or the server unavailable) can be read.
         await Task.Delay(TimeSpan.FromSeconds(0.8));
         var mainWindow = splash.GetMainWindow();
         mainWindow.Show();

@@ -2,7 +2,6 @@ using System.IO;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using Avalonia.Headless.XUnit;
-using Gml.Launcher.Core.Services;
 using Xunit;
 
 namespace CydaVan.Tests;
@@ -12,10 +11,7 @@ public class ModsSettingsTests
     [AvaloniaFact]
     public async Task Mods_follow_the_selected_server_and_a_server_without_mods_has_none()
     {
-        var (main, _) = await TestApp.StartAsync();
-        main.Login.Login = "alex";
-        main.Login.Password = "alex123";
-        await main.Login.LoginCommand.Execute();
+        var (main, _) = await TestApp.SignedInAsync();
 
         await TestApp.WaitFor(() => main.Mods.Mods.Count == 3);
         Assert.Equal(new[] { "JourneyMap", "Iron Chests", "Waystones" }, main.Mods.Mods);
@@ -34,11 +30,7 @@ public class ModsSettingsTests
         Assert.Equal(2048, first.Settings.MemoryMb);
 
         first.Settings.MemoryMb = 4096;
-        var (restarted, gameArgs) = await TestApp.StartAsync(dataFolder);
-        restarted.Login.Login = "alex";
-        restarted.Login.Password = "alex123";
-        await restarted.Login.LoginCommand.Execute();
-        await TestApp.WaitFor(() => !restarted.Home.IsNotLoaded);
+        var (restarted, gameArgs) = await TestApp.SignedInAsync(dataFolder);
         await restarted.Home.PlayCommand.Execute();
 
         Assert.Equal(4096, restarted.Settings.MemoryMb);

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using Avalonia.Headless.XUnit;
 using Avalonia.Media.Imaging;
 using Gml.Launcher.Core.Converters;
-using Gml.Launcher.ViewModels;
 using ReactiveUI;
 using Xunit;
 
@@ -14,20 +13,10 @@ namespace CydaVan.Tests;
 
 public class ServersHistoryTests
 {
-    private static async Task<(MainWindowViewModel Main, string GameArgs)> SignedInAsync(string? dataFolder = null)
-    {
-        var (main, gameArgs) = await TestApp.StartAsync(dataFolder);
-        main.Login.Login = "alex";
-        main.Login.Password = "alex123";
-        await main.Login.LoginCommand.Execute();
-        await TestApp.WaitFor(() => !main.Home.IsNotLoaded);
-        return (main, gameArgs);
-    }
-
     [AvaloniaFact]
     public async Task Servers_load_with_their_icons_the_first_selected_and_the_online_sum()
     {
-        var (main, _) = await SignedInAsync();
+        var (main, _) = await TestApp.SignedInAsync();
 
         Assert.Equal(new[] { "Survival", "Creative", "Vanilla" }, main.Home.Profiles.Select(x => x.Name));
         Assert.True(main.Home.HasItems);
@@ -40,7 +29,7 @@ public class ServersHistoryTests
     [AvaloniaFact]
     public async Task Play_starts_the_game_and_history_lists_the_launches_newest_first()
     {
-        var (main, gameArgs) = await SignedInAsync();
+        var (main, gameArgs) = await TestApp.SignedInAsync();
 
         await main.Home.PlayCommand.Execute();
         await TestApp.WaitFor(() => File.Exists(gameArgs));
@@ -56,7 +45,7 @@ public class ServersHistoryTests
     [AvaloniaFact]
     public async Task History_is_empty_before_any_launch()
     {
-        var (main, _) = await SignedInAsync();
+        var (main, _) = await TestApp.SignedInAsync();
 
         await main.HistoryCommand.Execute();
 
@@ -67,7 +56,7 @@ public class ServersHistoryTests
     [AvaloniaFact]
     public async Task Exactly_the_shown_page_is_active()
     {
-        var (main, _) = await SignedInAsync();
+        var (main, _) = await TestApp.SignedInAsync();
 
         var pages = new (ReactiveCommand<Unit, Unit> Command, object Page)[]
         {

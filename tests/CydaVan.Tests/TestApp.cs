@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reactive.Linq;
 using System.Threading.Tasks;
 using Avalonia;
 using Avalonia.Headless;
@@ -52,6 +53,19 @@ public static class TestApp
         var localData = new LocalDataService(dataFolder ?? NewFolder());
         await new SplashScreenViewModel(backend, localData).LoadAsync();
         return (new MainWindowViewModel(backend, localData, new SystemService(game)), Path.Combine(gameFolder, "args"));
+    }
+
+    /// <summary>
+    /// Started as above, then signed in as alex with the servers loaded.
+    /// </summary>
+    public static async Task<(MainWindowViewModel Main, string GameArgs)> SignedInAsync(string? dataFolder = null)
+    {
+        var (main, gameArgs) = await StartAsync(dataFolder);
+        main.Login.Login = "alex";
+        main.Login.Password = "alex123";
+        await main.Login.LoginCommand.Execute();
+        await WaitFor(() => !main.Home.IsNotLoaded);
+        return (main, gameArgs);
     }
 
     public static async Task WaitFor(Func<bool> condition)

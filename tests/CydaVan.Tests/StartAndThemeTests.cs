@@ -56,6 +56,7 @@ public class StartAndThemeTests
 
         var buttons = sidebar.GetVisualDescendants().OfType<Button>().ToList();
         Assert.Equal(4, buttons.Count(x => x.Classes.Contains("NavItem")));
+        Assert.All(buttons.Where(x => x.Classes.Contains("NavItem")), x => Assert.Equal(new Thickness(12, 11, 12, 11), x.Padding));
         Assert.Single(buttons, x => x.Classes.Contains("AccountButton"));
         var texts = sidebar.GetVisualDescendants().OfType<TextBlock>().Select(x => x.Text).ToList();
         Assert.Contains(Gml.Launcher.Assets.Resources.Resources.ServersOnlineCaption, texts);

@@ -111,7 +111,7 @@ namespace CompiledAvaloniaXaml
             };
         }
 
-        private partial class BuildClosure
+        private partial class SidebarTemplateClosure
         {
             /// <summary>
             /// The context of the sidebar template: the styles it belongs to are its root.

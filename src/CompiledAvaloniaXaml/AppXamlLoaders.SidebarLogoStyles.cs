@@ -41,7 +41,7 @@ namespace CompiledAvaloniaXaml
 
             // SidebarComponent
             var componentStyle = BeginStyle(context, Sidebar());
-            componentStyle.Add(CreateTemplateSetter(context, (nint)(delegate*<IServiceProvider, object>)&BuildClosure.BuildTree));
+            componentStyle.Add(CreateTemplateSetter(context, (nint)(delegate*<IServiceProvider, object>)&SidebarTemplateClosure.BuildTree));
             EndStyle(context, rootObject, componentStyle);
 
             // SidebarComponent Button.NavItem
@@ -107,13 +107,6 @@ namespace CompiledAvaloniaXaml
             EndStyle(context, rootObject, textStyle);
 
             CompleteStyles(context, rootObject);
-        }
-
-        public static Styles LoadSidebarStyles(IServiceProvider sp)
-        {
-            var rootObject = new Styles();
-            PopulateSidebarStyles(sp, rootObject);
-            return rootObject;
         }
 
         /// <summary>

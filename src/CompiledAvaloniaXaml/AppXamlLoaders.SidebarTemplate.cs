@@ -21,7 +21,7 @@ namespace CompiledAvaloniaXaml
 
     public partial class AppXamlLoaders
     {
-        private partial class BuildClosure
+        private partial class SidebarTemplateClosure
         {
             /// <summary>
             /// Builds the side panel tree and returns its root Border. The TemplateBinding calls

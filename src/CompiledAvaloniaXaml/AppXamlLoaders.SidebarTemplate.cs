@@ -1,12 +1,10 @@
 #pragma warning disable 1584,1711,1572,1581,1580
 using System;
-using System.ComponentModel;
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.Primitives;
 using Avalonia.Controls.Shapes;
 using Avalonia.Data;
-using Avalonia.Data.Core;
 using Avalonia.Input;
 using Avalonia.Layout;
 using Avalonia.Media;
@@ -34,10 +32,9 @@ namespace CompiledAvaloniaXaml
             public static object BuildTree(global::System.IServiceProvider param)
             {
                 var context = CreateContext(param);
-                context.IntermediateRoot = new Border();
-                var rootObject = context.IntermediateRoot;
-                ((ISupportInitialize)rootObject).BeginInit();
-                var root = (Border)rootObject;
+                var root = new Border();
+                context.IntermediateRoot = root;
+                root.BeginInit();
                 context.PushParent(root);
                 // Width 300 includes the 1px right border and the 20px side padding, so content
                 // gets 300 - 1 - 40 = 259 px.
@@ -60,7 +57,7 @@ namespace CompiledAvaloniaXaml
                 root.SetValue(Decorator.PaddingProperty, new Thickness(20, 24, 20, 24), BindingPriority.LocalValue);
 
                 var layoutGrid = new Grid();
-                ((ISupportInitialize)layoutGrid).BeginInit();
+                layoutGrid.BeginInit();
                 root.Child = layoutGrid;
                 context.PushParent(layoutGrid);
                 var rowDefinitions = new RowDefinitions();
@@ -82,7 +79,7 @@ namespace CompiledAvaloniaXaml
                 layoutGrid.SetValue(Visual.ClipToBoundsProperty, false, BindingPriority.LocalValue);
 
                 var glow = new Ellipse();
-                ((ISupportInitialize)glow).BeginInit();
+                glow.BeginInit();
                 // The glow is added before the brand panel in the same row, so it is drawn
                 // underneath the logo and title.
                 layoutGrid.Children.Add(glow);
@@ -103,10 +100,10 @@ namespace CompiledAvaloniaXaml
                 // quarter overlaps the panel.
                 glow.SetValue(Layoutable.MarginProperty, new Thickness(-90, -110, 0, 0), BindingPriority.LocalValue);
                 context.PopParent();
-                ((ISupportInitialize)glow).EndInit();
+                glow.EndInit();
 
                 var brandPanel = new StackPanel();
-                ((ISupportInitialize)brandPanel).BeginInit();
+                brandPanel.BeginInit();
                 layoutGrid.Children.Add(brandPanel);
                 context.PushParent(brandPanel);
                 brandPanel.SetValue(Grid.RowProperty, 0, BindingPriority.LocalValue);
@@ -117,13 +114,13 @@ namespace CompiledAvaloniaXaml
                 // items below it.
                 brandPanel.SetValue(Layoutable.MarginProperty, new Thickness(6, 0, 0, 0), BindingPriority.LocalValue);
                 var logo = new LogoComponent();
-                ((ISupportInitialize)logo).BeginInit();
+                logo.BeginInit();
                 brandPanel.Children.Add(logo);
                 logo.Classes.Add("Icon");
                 logo.SetValue(LogoComponent.SizeProperty, 26, BindingPriority.LocalValue);
-                ((ISupportInitialize)logo).EndInit();
+                logo.EndInit();
                 var brandTitle = new TextBlock();
-                ((ISupportInitialize)brandTitle).BeginInit();
+                brandTitle.BeginInit();
                 brandPanel.Children.Add(brandTitle);
                 context.PushParent(brandTitle);
                 // The brand title is a literal string and does not come from the localized
@@ -144,12 +141,12 @@ namespace CompiledAvaloniaXaml
                 context.ProvideTargetProperty = null;
                 SetResource(brandTitle, TextBlock.ForegroundProperty, brandTitleForeground);
                 context.PopParent();
-                ((ISupportInitialize)brandTitle).EndInit();
+                brandTitle.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)brandPanel).EndInit();
+                brandPanel.EndInit();
 
                 var navPanel = new StackPanel();
-                ((ISupportInitialize)navPanel).BeginInit();
+                navPanel.BeginInit();
                 layoutGrid.Children.Add(navPanel);
                 context.PushParent(navPanel);
                 navPanel.SetValue(Grid.RowProperty, 2, BindingPriority.LocalValue);
@@ -157,7 +154,7 @@ namespace CompiledAvaloniaXaml
                 navPanel.SetValue(StackPanel.SpacingProperty, 6, BindingPriority.LocalValue);
 
                 var homeButton = new Button();
-                ((ISupportInitialize)homeButton).BeginInit();
+                homeButton.BeginInit();
                 navPanel.Children.Add(homeButton);
                 context.PushParent(homeButton);
                 homeButton.Classes.Add("NavItem");
@@ -174,32 +171,32 @@ namespace CompiledAvaloniaXaml
                 // account and logout buttons set the same cursor.
                 homeButton.SetValue(InputElement.CursorProperty, new Cursor(StandardCursorType.Hand), BindingPriority.LocalValue);
                 var homeContent = new StackPanel();
-                ((ISupportInitialize)homeContent).BeginInit();
+                homeContent.BeginInit();
                 homeButton.Content = homeContent;
                 context.PushParent(homeContent);
                 homeContent.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal, BindingPriority.LocalValue);
                 homeContent.SetValue(StackPanel.SpacingProperty, 12, BindingPriority.LocalValue);
                 var homeIcon = new Svg(context);
-                ((ISupportInitialize)homeIcon).BeginInit();
+                homeIcon.BeginInit();
                 homeContent.Children.Add(homeIcon);
                 // The icon path is passed as a plain string. The Svg control was built with the
                 // context so it can resolve the path at load time.
                 homeIcon.SetValue(Svg.PathProperty, "/Assets/Images/home.svg", BindingPriority.LocalValue);
                 homeIcon.SetValue(Layoutable.WidthProperty, 18, BindingPriority.LocalValue);
                 homeIcon.SetValue(Layoutable.HeightProperty, 18, BindingPriority.LocalValue);
-                ((ISupportInitialize)homeIcon).EndInit();
+                homeIcon.EndInit();
                 var homeLabel = new TextBlock();
-                ((ISupportInitialize)homeLabel).BeginInit();
+                homeLabel.BeginInit();
                 homeContent.Children.Add(homeLabel);
                 homeLabel.SetValue(TextBlock.TextProperty, Gml.Launcher.Assets.Resources.Resources.HomeNav, BindingPriority.LocalValue);
-                ((ISupportInitialize)homeLabel).EndInit();
+                homeLabel.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)homeContent).EndInit();
+                homeContent.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)homeButton).EndInit();
+                homeButton.EndInit();
 
                 var modsButton = new Button();
-                ((ISupportInitialize)modsButton).BeginInit();
+                modsButton.BeginInit();
                 navPanel.Children.Add(modsButton);
                 context.PushParent(modsButton);
                 modsButton.Classes.Add("NavItem");
@@ -208,30 +205,30 @@ namespace CompiledAvaloniaXaml
                 AvaloniaObjectExtensions.Bind(modsButton, Button.CommandProperty, new TemplateBinding(SidebarComponent.ModsCommandProperty).ProvideValue(), null);
                 modsButton.SetValue(InputElement.CursorProperty, new Cursor(StandardCursorType.Hand), BindingPriority.LocalValue);
                 var modsContent = new StackPanel();
-                ((ISupportInitialize)modsContent).BeginInit();
+                modsContent.BeginInit();
                 modsButton.Content = modsContent;
                 context.PushParent(modsContent);
                 modsContent.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal, BindingPriority.LocalValue);
                 modsContent.SetValue(StackPanel.SpacingProperty, 12, BindingPriority.LocalValue);
                 var modsIcon = new Svg(context);
-                ((ISupportInitialize)modsIcon).BeginInit();
+                modsIcon.BeginInit();
                 modsContent.Children.Add(modsIcon);
                 modsIcon.SetValue(Svg.PathProperty, "/Assets/Images/document.svg", BindingPriority.LocalValue);
                 modsIcon.SetValue(Layoutable.WidthProperty, 18, BindingPriority.LocalValue);
                 modsIcon.SetValue(Layoutable.HeightProperty, 18, BindingPriority.LocalValue);
-                ((ISupportInitialize)modsIcon).EndInit();
+                modsIcon.EndInit();
                 var modsLabel = new TextBlock();
-                ((ISupportInitialize)modsLabel).BeginInit();
+                modsLabel.BeginInit();
                 modsContent.Children.Add(modsLabel);
                 modsLabel.SetValue(TextBlock.TextProperty, Gml.Launcher.Assets.Resources.Resources.ModsNav, BindingPriority.LocalValue);
-                ((ISupportInitialize)modsLabel).EndInit();
+                modsLabel.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)modsContent).EndInit();
+                modsContent.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)modsButton).EndInit();
+                modsButton.EndInit();
 
                 var historyButton = new Button();
-                ((ISupportInitialize)historyButton).BeginInit();
+                historyButton.BeginInit();
                 navPanel.Children.Add(historyButton);
                 context.PushParent(historyButton);
                 historyButton.Classes.Add("NavItem");
@@ -240,30 +237,30 @@ namespace CompiledAvaloniaXaml
                 AvaloniaObjectExtensions.Bind(historyButton, Button.CommandProperty, new TemplateBinding(SidebarComponent.HistoryCommandProperty).ProvideValue(), null);
                 historyButton.SetValue(InputElement.CursorProperty, new Cursor(StandardCursorType.Hand), BindingPriority.LocalValue);
                 var historyContent = new StackPanel();
-                ((ISupportInitialize)historyContent).BeginInit();
+                historyContent.BeginInit();
                 historyButton.Content = historyContent;
                 context.PushParent(historyContent);
                 historyContent.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal, BindingPriority.LocalValue);
                 historyContent.SetValue(StackPanel.SpacingProperty, 12, BindingPriority.LocalValue);
                 var historyIcon = new Svg(context);
-                ((ISupportInitialize)historyIcon).BeginInit();
+                historyIcon.BeginInit();
                 historyContent.Children.Add(historyIcon);
                 historyIcon.SetValue(Svg.PathProperty, "/Assets/Images/history.svg", BindingPriority.LocalValue);
                 historyIcon.SetValue(Layoutable.WidthProperty, 18, BindingPriority.LocalValue);
                 historyIcon.SetValue(Layoutable.HeightProperty, 18, BindingPriority.LocalValue);
-                ((ISupportInitialize)historyIcon).EndInit();
+                historyIcon.EndInit();
                 var historyLabel = new TextBlock();
-                ((ISupportInitialize)historyLabel).BeginInit();
+                historyLabel.BeginInit();
                 historyContent.Children.Add(historyLabel);
                 historyLabel.SetValue(TextBlock.TextProperty, Gml.Launcher.Assets.Resources.Resources.HistoryNav, BindingPriority.LocalValue);
-                ((ISupportInitialize)historyLabel).EndInit();
+                historyLabel.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)historyContent).EndInit();
+                historyContent.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)historyButton).EndInit();
+                historyButton.EndInit();
 
                 var settingsButton = new Button();
-                ((ISupportInitialize)settingsButton).BeginInit();
+                settingsButton.BeginInit();
                 navPanel.Children.Add(settingsButton);
                 context.PushParent(settingsButton);
                 settingsButton.Classes.Add("NavItem");
@@ -272,32 +269,32 @@ namespace CompiledAvaloniaXaml
                 AvaloniaObjectExtensions.Bind(settingsButton, Button.CommandProperty, new TemplateBinding(SidebarComponent.SettingsCommandProperty).ProvideValue(), null);
                 settingsButton.SetValue(InputElement.CursorProperty, new Cursor(StandardCursorType.Hand), BindingPriority.LocalValue);
                 var settingsContent = new StackPanel();
-                ((ISupportInitialize)settingsContent).BeginInit();
+                settingsContent.BeginInit();
                 settingsButton.Content = settingsContent;
                 context.PushParent(settingsContent);
                 settingsContent.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal, BindingPriority.LocalValue);
                 settingsContent.SetValue(StackPanel.SpacingProperty, 12, BindingPriority.LocalValue);
                 var settingsIcon = new Svg(context);
-                ((ISupportInitialize)settingsIcon).BeginInit();
+                settingsIcon.BeginInit();
                 settingsContent.Children.Add(settingsIcon);
                 settingsIcon.SetValue(Svg.PathProperty, "/Assets/Images/settings.svg", BindingPriority.LocalValue);
                 settingsIcon.SetValue(Layoutable.WidthProperty, 18, BindingPriority.LocalValue);
                 settingsIcon.SetValue(Layoutable.HeightProperty, 18, BindingPriority.LocalValue);
-                ((ISupportInitialize)settingsIcon).EndInit();
+                settingsIcon.EndInit();
                 var settingsLabel = new TextBlock();
-                ((ISupportInitialize)settingsLabel).BeginInit();
+                settingsLabel.BeginInit();
                 settingsContent.Children.Add(settingsLabel);
                 settingsLabel.SetValue(TextBlock.TextProperty, Gml.Launcher.Assets.Resources.Resources.SettingsNav, BindingPriority.LocalValue);
-                ((ISupportInitialize)settingsLabel).EndInit();
+                settingsLabel.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)settingsContent).EndInit();
+                settingsContent.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)settingsButton).EndInit();
+                settingsButton.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)navPanel).EndInit();
+                navPanel.EndInit();
 
                 var bottomPanel = new StackPanel();
-                ((ISupportInitialize)bottomPanel).BeginInit();
+                bottomPanel.BeginInit();
                 layoutGrid.Children.Add(bottomPanel);
                 context.PushParent(bottomPanel);
                 bottomPanel.SetValue(Grid.RowProperty, 4, BindingPriority.LocalValue);
@@ -305,7 +302,7 @@ namespace CompiledAvaloniaXaml
                 bottomPanel.SetValue(StackPanel.SpacingProperty, 12, BindingPriority.LocalValue);
 
                 var onlineCard = new Border();
-                ((ISupportInitialize)onlineCard).BeginInit();
+                onlineCard.BeginInit();
                 bottomPanel.Children.Add(onlineCard);
                 context.PushParent(onlineCard);
                 context.ProvideTargetProperty = Border.BackgroundProperty;
@@ -322,12 +319,12 @@ namespace CompiledAvaloniaXaml
                 onlineCard.SetValue(Border.CornerRadiusProperty, new CornerRadius(12, 12, 12, 12), BindingPriority.LocalValue);
                 onlineCard.SetValue(Decorator.PaddingProperty, new Thickness(14, 12, 14, 12), BindingPriority.LocalValue);
                 var onlineCardContent = new StackPanel();
-                ((ISupportInitialize)onlineCardContent).BeginInit();
+                onlineCardContent.BeginInit();
                 onlineCard.Child = onlineCardContent;
                 context.PushParent(onlineCardContent);
                 onlineCardContent.SetValue(StackPanel.SpacingProperty, 8, BindingPriority.LocalValue);
                 var onlineCaption = new TextBlock();
-                ((ISupportInitialize)onlineCaption).BeginInit();
+                onlineCaption.BeginInit();
                 onlineCardContent.Children.Add(onlineCaption);
                 context.PushParent(onlineCaption);
                 // Labels come from the resource class, so their text follows the localized strings
@@ -340,15 +337,15 @@ namespace CompiledAvaloniaXaml
                 context.ProvideTargetProperty = null;
                 SetResource(onlineCaption, TextBlock.ForegroundProperty, onlineCaptionForeground);
                 context.PopParent();
-                ((ISupportInitialize)onlineCaption).EndInit();
+                onlineCaption.EndInit();
                 var onlineRow = new StackPanel();
-                ((ISupportInitialize)onlineRow).BeginInit();
+                onlineRow.BeginInit();
                 onlineCardContent.Children.Add(onlineRow);
                 context.PushParent(onlineRow);
                 onlineRow.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal, BindingPriority.LocalValue);
                 onlineRow.SetValue(StackPanel.SpacingProperty, 8, BindingPriority.LocalValue);
                 var onlineDot = new Ellipse();
-                ((ISupportInitialize)onlineDot).BeginInit();
+                onlineDot.BeginInit();
                 onlineRow.Children.Add(onlineDot);
                 context.PushParent(onlineDot);
                 // The 7x7 dot is centred vertically so it lines up with the count text.
@@ -360,9 +357,9 @@ namespace CompiledAvaloniaXaml
                 SetResource(onlineDot, Shape.FillProperty, onlineDotFill);
                 onlineDot.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center, BindingPriority.LocalValue);
                 context.PopParent();
-                ((ISupportInitialize)onlineDot).EndInit();
+                onlineDot.EndInit();
                 var onlineCount = new TextBlock();
-                ((ISupportInitialize)onlineCount).BeginInit();
+                onlineCount.BeginInit();
                 onlineRow.Children.Add(onlineCount);
                 context.PushParent(onlineCount);
                 // The online count is bound straight from TotalOnline, so whatever value
@@ -375,16 +372,16 @@ namespace CompiledAvaloniaXaml
                 context.ProvideTargetProperty = null;
                 SetResource(onlineCount, TextBlock.ForegroundProperty, onlineCountForeground);
                 context.PopParent();
-                ((ISupportInitialize)onlineCount).EndInit();
+                onlineCount.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)onlineRow).EndInit();
+                onlineRow.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)onlineCardContent).EndInit();
+                onlineCardContent.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)onlineCard).EndInit();
+                onlineCard.EndInit();
 
                 var accountGrid = new Grid();
-                ((ISupportInitialize)accountGrid).BeginInit();
+                accountGrid.BeginInit();
                 bottomPanel.Children.Add(accountGrid);
                 context.PushParent(accountGrid);
                 var accountGridColumns = new ColumnDefinitions();
@@ -397,7 +394,7 @@ namespace CompiledAvaloniaXaml
                 accountGrid.ColumnDefinitions = accountGridColumns;
 
                 var accountButton = new Button();
-                ((ISupportInitialize)accountButton).BeginInit();
+                accountButton.BeginInit();
                 accountGrid.Children.Add(accountButton);
                 context.PushParent(accountButton);
                 accountButton.Classes.Add("AccountButton");
@@ -407,7 +404,7 @@ namespace CompiledAvaloniaXaml
                 // use the full button width. Left-aligned content would shrink to fit its text.
                 accountButton.SetValue(ContentControl.HorizontalContentAlignmentProperty, HorizontalAlignment.Stretch, BindingPriority.LocalValue);
                 var accountLayout = new Grid();
-                ((ISupportInitialize)accountLayout).BeginInit();
+                accountLayout.BeginInit();
                 accountButton.Content = accountLayout;
                 context.PushParent(accountLayout);
                 var accountLayoutColumns = new ColumnDefinitions();
@@ -421,7 +418,7 @@ namespace CompiledAvaloniaXaml
                 accountLayout.ColumnDefinitions = accountLayoutColumns;
 
                 var avatar = new Border();
-                ((ISupportInitialize)avatar).BeginInit();
+                avatar.BeginInit();
                 accountLayout.Children.Add(avatar);
                 context.PushParent(avatar);
                 // The avatar is a fixed 34x34 tile with 10px rounded corners. Its text is centred
@@ -434,7 +431,7 @@ namespace CompiledAvaloniaXaml
                 context.ProvideTargetProperty = null;
                 SetResource(avatar, Border.BackgroundProperty, avatarBackground);
                 var avatarText = new TextBlock();
-                ((ISupportInitialize)avatarText).BeginInit();
+                avatarText.BeginInit();
                 avatar.Child = avatarText;
                 context.PushParent(avatarText);
                 // Starting from the templated parent, the path goes to CurrentUser and then to its
@@ -442,7 +439,7 @@ namespace CompiledAvaloniaXaml
                 // updates the text.
                 var avatarBinding = new CompiledBindingExtension(new CompiledBindingPathBuilder(1)
                     .TemplatedParent()
-                    .Property((IPropertyInfo)SidebarComponent.CurrentUserProperty, PropertyInfoAccessorFactory.CreateAvaloniaPropertyAccessor)
+                    .Property(SidebarComponent.CurrentUserProperty, PropertyInfoAccessorFactory.CreateAvaloniaPropertyAccessor)
                     .Property(XamlIlHelpers.LauncherUserNameInfo(), PropertyInfoAccessorFactory.CreateInpcPropertyAccessor)
                     .Build());
                 // The fallback applies when the path cannot be resolved, for example when
@@ -461,24 +458,24 @@ namespace CompiledAvaloniaXaml
                 context.ProvideTargetProperty = null;
                 SetResource(avatarText, TextBlock.ForegroundProperty, avatarTextForeground);
                 context.PopParent();
-                ((ISupportInitialize)avatarText).EndInit();
+                avatarText.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)avatar).EndInit();
+                avatar.EndInit();
 
                 var accountInfo = new StackPanel();
-                ((ISupportInitialize)accountInfo).BeginInit();
+                accountInfo.BeginInit();
                 accountLayout.Children.Add(accountInfo);
                 context.PushParent(accountInfo);
                 accountInfo.SetValue(Grid.ColumnProperty, 2, BindingPriority.LocalValue);
                 accountInfo.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center, BindingPriority.LocalValue);
                 accountInfo.SetValue(StackPanel.SpacingProperty, 1, BindingPriority.LocalValue);
                 var userName = new TextBlock();
-                ((ISupportInitialize)userName).BeginInit();
+                userName.BeginInit();
                 accountInfo.Children.Add(userName);
                 context.PushParent(userName);
                 var userNameBinding = new CompiledBindingExtension(new CompiledBindingPathBuilder(1)
                     .TemplatedParent()
-                    .Property((IPropertyInfo)SidebarComponent.CurrentUserProperty, PropertyInfoAccessorFactory.CreateAvaloniaPropertyAccessor)
+                    .Property(SidebarComponent.CurrentUserProperty, PropertyInfoAccessorFactory.CreateAvaloniaPropertyAccessor)
                     .Property(XamlIlHelpers.LauncherUserNameInfo(), PropertyInfoAccessorFactory.CreateInpcPropertyAccessor)
                     .Build());
                 // TargetNullValue only covers a path that resolves to a null name. If CurrentUser
@@ -495,9 +492,9 @@ namespace CompiledAvaloniaXaml
                 context.ProvideTargetProperty = null;
                 SetResource(userName, TextBlock.ForegroundProperty, userNameForeground);
                 context.PopParent();
-                ((ISupportInitialize)userName).EndInit();
+                userName.EndInit();
                 var accountType = new TextBlock();
-                ((ISupportInitialize)accountType).BeginInit();
+                accountType.BeginInit();
                 accountInfo.Children.Add(accountType);
                 context.PushParent(accountType);
                 accountType.SetValue(TextBlock.TextProperty, Gml.Launcher.Assets.Resources.Resources.AccountType, BindingPriority.LocalValue);
@@ -507,16 +504,16 @@ namespace CompiledAvaloniaXaml
                 context.ProvideTargetProperty = null;
                 SetResource(accountType, TextBlock.ForegroundProperty, accountTypeForeground);
                 context.PopParent();
-                ((ISupportInitialize)accountType).EndInit();
+                accountType.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)accountInfo).EndInit();
+                accountInfo.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)accountLayout).EndInit();
+                accountLayout.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)accountButton).EndInit();
+                accountButton.EndInit();
 
                 var logoutButton = new Button();
-                ((ISupportInitialize)logoutButton).BeginInit();
+                logoutButton.BeginInit();
                 accountGrid.Children.Add(logoutButton);
                 context.PushParent(logoutButton);
                 // The logout button goes in column 1, the auto column, to the right of the account
@@ -531,27 +528,27 @@ namespace CompiledAvaloniaXaml
                 logoutButton.SetValue(Layoutable.MarginProperty, new Thickness(6, 0, 0, 0), BindingPriority.LocalValue);
                 logoutButton.SetValue(TemplatedControl.PaddingProperty, new Thickness(8, 8, 8, 8), BindingPriority.LocalValue);
                 var logoutIcon = new Svg(context);
-                ((ISupportInitialize)logoutIcon).BeginInit();
+                logoutIcon.BeginInit();
                 // The icon is the only content of the logout button, so the button has no visible
                 // text label.
                 logoutButton.Content = logoutIcon;
                 logoutIcon.SetValue(Svg.PathProperty, "/Assets/Images/logout.svg", BindingPriority.LocalValue);
                 logoutIcon.SetValue(Layoutable.WidthProperty, 18, BindingPriority.LocalValue);
                 logoutIcon.SetValue(Layoutable.HeightProperty, 18, BindingPriority.LocalValue);
-                ((ISupportInitialize)logoutIcon).EndInit();
+                logoutIcon.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)logoutButton).EndInit();
+                logoutButton.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)accountGrid).EndInit();
+                accountGrid.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)bottomPanel).EndInit();
+                bottomPanel.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)layoutGrid).EndInit();
+                layoutGrid.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)rootObject).EndInit();
+                root.EndInit();
                 // The root is returned only after every nested EndInit has run, so all elements
                 // are fully initialized by then.
-                return rootObject;
+                return root;
             }
 
             /// <summary>

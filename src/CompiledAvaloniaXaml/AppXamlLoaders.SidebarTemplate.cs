@@ -68,11 +68,11 @@ namespace CompiledAvaloniaXaml
                 // navigation. Row 3 takes all leftover height, which pushes row 4 (the online card
                 // and account) to the bottom. Taking away the star row would pull the bottom block
                 // up under the navigation.
-                rowDefinitions.Add(new RowDefinition(new GridLength(0, GridUnitType.Auto)));
+                rowDefinitions.Add(new RowDefinition(GridLength.Auto));
                 rowDefinitions.Add(new RowDefinition(new GridLength(36, GridUnitType.Pixel)));
-                rowDefinitions.Add(new RowDefinition(new GridLength(0, GridUnitType.Auto)));
-                rowDefinitions.Add(new RowDefinition(new GridLength(1, GridUnitType.Star)));
-                rowDefinitions.Add(new RowDefinition(new GridLength(0, GridUnitType.Auto)));
+                rowDefinitions.Add(new RowDefinition(GridLength.Auto));
+                rowDefinitions.Add(new RowDefinition(GridLength.Star));
+                rowDefinitions.Add(new RowDefinition(GridLength.Auto));
                 layoutGrid.RowDefinitions = rowDefinitions;
                 // Clipping is turned off so the glow ellipse can extend past the grid's top-left
                 // corner into the padding and beyond.
@@ -389,8 +389,8 @@ namespace CompiledAvaloniaXaml
                 accountGridColumns.Capacity = 2;
                 // The account button takes the star column and stretches. The logout button sits
                 // in the auto column and keeps only its own width.
-                accountGridColumns.Add(new ColumnDefinition(new GridLength(1, GridUnitType.Star)));
-                accountGridColumns.Add(new ColumnDefinition(new GridLength(0, GridUnitType.Auto)));
+                accountGridColumns.Add(new ColumnDefinition(GridLength.Star));
+                accountGridColumns.Add(new ColumnDefinition(GridLength.Auto));
                 accountGrid.ColumnDefinitions = accountGridColumns;
 
                 var accountButton = new Button();
@@ -412,9 +412,9 @@ namespace CompiledAvaloniaXaml
                 accountLayoutColumns.Capacity = 3;
                 // The avatar uses an auto column, then comes a fixed 12px gap, then the name block
                 // in a star column (index 2, set on accountInfo).
-                accountLayoutColumns.Add(new ColumnDefinition(new GridLength(0, GridUnitType.Auto)));
+                accountLayoutColumns.Add(new ColumnDefinition(GridLength.Auto));
                 accountLayoutColumns.Add(new ColumnDefinition(new GridLength(12, GridUnitType.Pixel)));
-                accountLayoutColumns.Add(new ColumnDefinition(new GridLength(1, GridUnitType.Star)));
+                accountLayoutColumns.Add(new ColumnDefinition(GridLength.Star));
                 accountLayout.ColumnDefinitions = accountLayoutColumns;
 
                 var avatar = new Border();

@@ -170,7 +170,7 @@ namespace CompiledAvaloniaXaml
             setter.Property = TemplatedControl.TemplateProperty;
             var template = new ControlTemplate();
             context.PushParent(template);
-            template.Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>(builder, (IServiceProvider)context);
+            template.Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>(builder, context);
             context.PopParent();
             setter.Value = template;
             context.PopParent();
@@ -184,7 +184,7 @@ namespace CompiledAvaloniaXaml
             setter.Property = property;
             var resource = new StaticResourceExtension(key);
             context.ProvideTargetProperty = XamlIlHelpers.SetterValueInfo();
-            setter.Value = resource.ProvideValue((IServiceProvider)context);
+            setter.Value = resource.ProvideValue(context);
             context.ProvideTargetProperty = null;
             context.PopParent();
             return setter;
@@ -197,7 +197,7 @@ namespace CompiledAvaloniaXaml
             setter.Property = property;
             var resource = new DynamicResourceExtension(key);
             context.ProvideTargetProperty = XamlIlHelpers.SetterValueInfo();
-            setter.Value = resource.ProvideValue((IServiceProvider)context);
+            setter.Value = resource.ProvideValue(context);
             context.ProvideTargetProperty = null;
             context.PopParent();
             return setter;
@@ -214,7 +214,7 @@ namespace CompiledAvaloniaXaml
                 .Build();
             var binding = new CompiledBindingExtension(path);
             context.ProvideTargetProperty = XamlIlHelpers.SetterValueInfo();
-            setter.Value = binding.ProvideValue((IServiceProvider)context);
+            setter.Value = binding.ProvideValue(context);
             context.ProvideTargetProperty = null;
             context.PopParent();
             return setter;

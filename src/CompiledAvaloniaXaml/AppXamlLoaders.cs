@@ -19,54 +19,48 @@ namespace CompiledAvaloniaXaml
         /// loaded into an existing instance. Keys that are already present make AddDeferred fail.
         /// Calling this twice on the same dictionary therefore throws.
         /// </summary>
-        public static unsafe void PopulateColorResources(System.IServiceProvider serviceProvider, global::Avalonia.Controls.ResourceDictionary rootInstance1)
+        public static unsafe void PopulateColorResources(System.IServiceProvider serviceProvider, global::Avalonia.Controls.ResourceDictionary rootInstance)
         {
             // The context carries the factory singleton as the starting parent stack. It also
             // carries the base URI, against which relative asset paths in the builders are
             // resolved.
             XamlIlContext.Context<global::Avalonia.Controls.ResourceDictionary> context = new XamlIlContext.Context<global::Avalonia.Controls.ResourceDictionary>(serviceProvider, new object[] { ColorsInstanceFactory.Singleton }, "avares://CydaVan/Assets/Styles/Colors.axaml");
-            context.RootObject = rootInstance1;
-            context.IntermediateRoot = rootInstance1;
-            Avalonia.Controls.ResourceDictionary rootInstance = rootInstance1;
-            Avalonia.Controls.ResourceDictionary instance = rootInstance1;
-            Avalonia.Controls.ResourceDictionary parent0 = instance;
-            if (parent0 is Avalonia.Controls.ResourceDictionary parent1) {
-                // The reserve of 28 matches the 28 AddDeferred calls below, so adding or removing
-                // an entry should change this figure too. The type test always succeeds because
-                // parent0 is already a ResourceDictionary, and it only exists to reserve space.
-                parent1.EnsureCapacity(parent1.Count + 28);
-            }
+            context.RootObject = rootInstance;
+            context.IntermediateRoot = rootInstance;
+            // The reserve of 28 matches the 28 AddDeferred calls below, so adding or removing
+            // an entry should change this figure too.
+            rootInstance.EnsureCapacity(rootInstance.Count + 28);
             // Each entry stores a factory rather than a value. The matching ColorsBuilders method
             // runs only when the key is first looked up, so a fault in a builder shows up at
             // lookup time, not here. All 28 factories share this one context.
-            parent0.AddDeferred((object)"PrimaryColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_1, context));
-            parent0.AddDeferred((object)"PrimaryColorHover", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_2, context));
-            parent0.AddDeferred((object)"PrimaryTransparentColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_3, context));
-            parent0.AddDeferred((object)"HeadlineColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_4, context));
-            parent0.AddDeferred((object)"ContentColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_5, context));
-            parent0.AddDeferred((object)"BackgroundColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_6, context));
-            parent0.AddDeferred((object)"FrameBackgroundColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_7, context));
-            parent0.AddDeferred((object)"FrameBackgroundBorderColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_8, context));
-            parent0.AddDeferred((object)"SecondaryColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_9, context));
-            parent0.AddDeferred((object)"SecondaryColorHover", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_10, context));
-            parent0.AddDeferred((object)"FormBackgroundColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_11, context));
-            parent0.AddDeferred((object)"FormBackgroundHoverColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_12, context));
-            parent0.AddDeferred((object)"FormBorderColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_13, context));
-            parent0.AddDeferred((object)"FormBorderHoverColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_14, context));
-            parent0.AddDeferred((object)"PrimaryTextColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_15, context));
-            parent0.AddDeferred((object)"AccentOrangeColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_16, context));
-            parent0.AddDeferred((object)"BadgeBorder", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_17, context));
-            parent0.AddDeferred((object)"DangerColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_18, context));
-            parent0.AddDeferred((object)"DangerBoxBackground", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_19, context));
-            parent0.AddDeferred((object)"DangerBoxBorder", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_20, context));
-            parent0.AddDeferred((object)"CakeTealColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_21, context));
-            parent0.AddDeferred((object)"CakeOrangeColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_22, context));
-            parent0.AddDeferred((object)"CakeCreamColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_23, context));
-            parent0.AddDeferred((object)"CakeRedColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_24, context));
-            parent0.AddDeferred((object)"CakePlateColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_25, context));
-            parent0.AddDeferred((object)"ProfileLinearGradient", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_26, context));
-            parent0.AddDeferred((object)"ProfileImageLinearGradient", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_27, context));
-            parent0.AddDeferred((object)"BackgroundOverlay", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_28, context));
+            rootInstance.AddDeferred("PrimaryColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_1, context));
+            rootInstance.AddDeferred("PrimaryColorHover", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_2, context));
+            rootInstance.AddDeferred("PrimaryTransparentColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_3, context));
+            rootInstance.AddDeferred("HeadlineColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_4, context));
+            rootInstance.AddDeferred("ContentColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_5, context));
+            rootInstance.AddDeferred("BackgroundColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_6, context));
+            rootInstance.AddDeferred("FrameBackgroundColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_7, context));
+            rootInstance.AddDeferred("FrameBackgroundBorderColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_8, context));
+            rootInstance.AddDeferred("SecondaryColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_9, context));
+            rootInstance.AddDeferred("SecondaryColorHover", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_10, context));
+            rootInstance.AddDeferred("FormBackgroundColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_11, context));
+            rootInstance.AddDeferred("FormBackgroundHoverColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_12, context));
+            rootInstance.AddDeferred("FormBorderColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_13, context));
+            rootInstance.AddDeferred("FormBorderHoverColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_14, context));
+            rootInstance.AddDeferred("PrimaryTextColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_15, context));
+            rootInstance.AddDeferred("AccentOrangeColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_16, context));
+            rootInstance.AddDeferred("BadgeBorder", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_17, context));
+            rootInstance.AddDeferred("DangerColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_18, context));
+            rootInstance.AddDeferred("DangerBoxBackground", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_19, context));
+            rootInstance.AddDeferred("DangerBoxBorder", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_20, context));
+            rootInstance.AddDeferred("CakeTealColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_21, context));
+            rootInstance.AddDeferred("CakeOrangeColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_22, context));
+            rootInstance.AddDeferred("CakeCreamColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_23, context));
+            rootInstance.AddDeferred("CakeRedColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_24, context));
+            rootInstance.AddDeferred("CakePlateColor", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_25, context));
+            rootInstance.AddDeferred("ProfileLinearGradient", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_26, context));
+            rootInstance.AddDeferred("ProfileImageLinearGradient", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_27, context));
+            rootInstance.AddDeferred("BackgroundOverlay", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((IntPtr)(delegate*<IServiceProvider, object>)&ColorsBuilders.Build_28, context));
             // A ResourceDictionary is not a StyledElement, so this dictionary never gets the name
             // scope attached. The scope is still completed so that no further names can be
             // registered in it.
@@ -88,14 +82,11 @@ namespace CompiledAvaloniaXaml
         /// Adds both background styles to the Styles collection the caller supplies. Their
         /// templates share the one context made here.
         /// </summary>
-        public static unsafe void PopulateBackgroundStyles(System.IServiceProvider serviceProvider, global::Avalonia.Styling.Styles rootInstance1)
+        public static unsafe void PopulateBackgroundStyles(System.IServiceProvider serviceProvider, global::Avalonia.Styling.Styles rootInstance)
         {
             XamlIlContext.Context<global::Avalonia.Styling.Styles> context = new XamlIlContext.Context<global::Avalonia.Styling.Styles>(serviceProvider, new object[] { BackgroundInstanceFactory.Singleton }, "avares://CydaVan/Views/Components/BackgroundComponent.axaml");
-            context.RootObject = rootInstance1;
-            context.IntermediateRoot = rootInstance1;
-            Avalonia.Styling.Styles rootInstance = rootInstance1;
-            Avalonia.Styling.Styles instance1 = rootInstance1;
-            Avalonia.Styling.Styles parent0 = rootInstance1;
+            context.RootObject = rootInstance;
+            context.IntermediateRoot = rootInstance;
             // This style matches only BackgroundComponent instances that have the "Image" class.
             // Without either class the control keeps whatever template it has elsewhere.
             Style imageStyle = new Style { Selector = Selectors.Class(Selectors.OfType(null, typeof(BackgroundComponent)), "Image") };
@@ -103,14 +94,13 @@ namespace CompiledAvaloniaXaml
             // control matching this style applies its template, so every control gets its own
             // visual tree.
             imageStyle.Add(new Setter { Property = TemplatedControl.TemplateProperty, Value = new ControlTemplate { Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((IntPtr)(delegate*<IServiceProvider, object>)&BackgroundBuilders.Build_1, context) } });
-            parent0.Add(imageStyle);
+            rootInstance.Add(imageStyle);
             // The Gif style is added after the Image style and has equal specificity. A
             // BackgroundComponent carrying both classes therefore ends up with the Gif template.
             Style gifStyle = new Style { Selector = Selectors.Class(Selectors.OfType(null, typeof(BackgroundComponent)), "Gif") };
             gifStyle.Add(new Setter { Property = TemplatedControl.TemplateProperty, Value = new ControlTemplate { Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((IntPtr)(delegate*<IServiceProvider, object>)&BackgroundBuilders.Build_2, context) } });
-            // instance1 and parent0 both refer to the same Styles root, so both styles land in one
-            // collection, in this order.
-            instance1.Add(gifStyle);
+            // Both styles land in the one collection, in this order.
+            rootInstance.Add(gifStyle);
             // Styles is not a StyledElement, so no name scope is attached here either. Names
             // declared inside the templates belong to the scopes those templates create when they
             // are built.
